@@ -95,6 +95,9 @@ namespace ShredderCOM.net
         public virtual extern void WipeWithZero();
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void GetHandle(out IntPtr ph);
+        public virtual extern event IShredderEvt_OnProgressEventHandler OnProgress;
+        public virtual extern event IShredderEvt_OnErrorReportEventHandler OnErrorReport;
+        public virtual extern event IShredderEvt_OnStatusEventHandler OnStatus;
     }
 
     public enum WipeStatus
