@@ -41,12 +41,10 @@ namespace ShredderCOM.net
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ppCP = null;
-            // The bytes form the IID requested from the container; it has to name the interface
-            // the sink helper implements, because Advise queries the sink for it.
-            Guid gIIDSink = new Guid(new byte[] { 0xc2, 0x62, 7, 0xd5, 0xde, 0xd5, 0x56, 0x49, 0xa8, 0x7a, 11, 0x51, 0x72, 0xf2, 0x5b, 0xfe });
-            ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref gIIDSink, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            // The IID requested from the container has to name the interface the sink helper
+            // implements, because Advise queries the sink for it.
+            Guid gIIDSink = typeof(IShredderEvt).GUID;
+            ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref gIIDSink, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
         
@@ -65,11 +63,9 @@ namespace ShredderCOM.net
                         this.Init();
                     }
                     IShredderEvt_SinkHelper item = new IShredderEvt_SinkHelper();
-                    int pdwCookie = 0;
                     // Advise runs before the delegate is attached, so an event that arrives in
                     // between reaches a helper with a null delegate and is dropped.
-                    this.m_ConnectionPoint.Advise(item, out pdwCookie);
-                    item.m_dwCookie = pdwCookie;
+                    this.m_ConnectionPoint.Advise(item, out item.m_dwCookie);
                     // Combining null with value yields value, so the helper holds exactly this one
                     // handler; subscribing two handlers gives two helpers and two cookies.
                     item.m_OnProgressDelegate = (IShredderEvt_OnProgressEventHandler) Delegate.Combine(item.m_OnProgressDelegate, value);
@@ -148,9 +144,7 @@ namespace ShredderCOM.net
                         this.Init();
                     }
                     IShredderEvt_SinkHelper item = new IShredderEvt_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(item, out pdwCookie);
-                    item.m_dwCookie = pdwCookie;
+                    this.m_ConnectionPoint.Advise(item, out item.m_dwCookie);
                     item.m_OnErrorReportDelegate = (IShredderEvt_OnErrorReportEventHandler) Delegate.Combine(item.m_OnErrorReportDelegate, value);
                     this.m_aEventSinkHelpers.Add(item);
                 }
@@ -216,9 +210,7 @@ namespace ShredderCOM.net
                         this.Init();
                     }
                     IShredderEvt_SinkHelper item = new IShredderEvt_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(item, out pdwCookie);
-                    item.m_dwCookie = pdwCookie;
+                    this.m_ConnectionPoint.Advise(item, out item.m_dwCookie);
                     item.m_OnStatusDelegate = (IShredderEvt_OnStatusEventHandler) Delegate.Combine(item.m_OnStatusDelegate, value);
                     this.m_aEventSinkHelpers.Add(item);
                 }
