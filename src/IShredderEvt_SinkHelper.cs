@@ -29,7 +29,6 @@ namespace ShredderCOM.net
             if (this.m_OnProgressDelegate != null)
             {
                 this.m_OnProgressDelegate(progress);
-                return;
             }
         }
 
@@ -39,7 +38,6 @@ namespace ShredderCOM.net
             if (this.m_OnErrorReportDelegate != null)
             {
                 this.m_OnErrorReportDelegate(report);
-                return;
             }
         }
 
@@ -49,7 +47,6 @@ namespace ShredderCOM.net
             if (this.m_OnStatusDelegate != null)
             {
                 this.m_OnStatusDelegate(status);
-                return;
             }
         }
 
