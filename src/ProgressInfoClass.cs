@@ -15,7 +15,7 @@ namespace ShredderCOM.net
     /// </summary>
     [ComImport, Guid("274F5AFD-6BBD-4937-A470-16A9434AC330"), 
         TypeLibType(TypeLibTypeFlags.FCanCreate), 
-        ClassInterface(ClassInterfaceType.None),]
+        ClassInterface(ClassInterfaceType.None)]
     public class ProgressInfoClass : IProgressInfo, ProgressInfo
     {
 
